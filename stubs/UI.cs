@@ -1,0 +1,35 @@
+// Stand-in for the engine's UI image and the TextMesh-style text library (TMPro). Nothing is drawn:
+// each keeps the text, colours, sprite, fill and enabled state that the scripts set.
+using UnityEngine;
+
+namespace UnityEngine.UI
+{
+	public class Image : Behaviour
+	{
+		public Color color = Color.white;
+		public Sprite sprite;
+		public float fillAmount = 1.0f;
+	}
+}
+
+namespace TMPro
+{
+	public class TMP_FontAsset : Object { }
+
+	public class TMP_TextInfo
+	{
+		public int characterCount;
+	}
+
+	public class TextMeshProUGUI : Behaviour
+	{
+		public string text = "";
+		public Color color = Color.white;
+		public Color32 faceColor = new Color32(255, 255, 255, 255);
+		public Color32 outlineColor = new Color32(0, 0, 0, 255);
+		public TMP_FontAsset font;
+		public Material fontSharedMaterial;
+		public int maxVisibleCharacters = 99999;
+		public TMP_TextInfo textInfo => new TMP_TextInfo { characterCount = text == null ? 0 : text.Length };
+	}
+}
