@@ -119,6 +119,10 @@ public static class Host
 			if (text != null)
 			{
 				sb.Append(" text=\"").Append(text.text).Append('"').Append(text.enabled ? "" : " off");
+				if (text.maxVisibleCharacters < text.textInfo.characterCount)
+				{
+					sb.Append(" visible=").Append(text.maxVisibleCharacters);
+				}
 			}
 			Image image = go.GetComponent<Image>();
 			if (image != null)

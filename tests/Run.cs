@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using InControl;
+using UnityEngine;
+
+/// <summary>Starts a scene the way the example program does, with fresh settings, and runs key-script lines.</summary>
+static class Run
+{
+	public static string Scene(string scene, string language, params string[] lines)
+	{
+		PlayerPrefs.Path = Path.GetTempFileName();
+		Screen.SetResolution(1920, 1080, true);
+		foreach (InputDevice device in InputManager.Devices.ToList())
+		{
+			InputManager.DetachDevice(device);
+		}
+		Engine.ScriptErrors = 0;
+		return Lines(() => Host.Start(scene, language, 1), lines);
+	}
+
+	/// <summary>Runs the lines in the current scene; returns what was printed.</summary>
+	public static string Lines(Action first, params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			first?.Invoke();
+			foreach (string line in lines)
+			{
+				Host.Run(line);
+			}
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	public static T Find<T>(string name) where T : class => GameObject.Find(name).GetComponent<T>();
+}
