@@ -57,6 +57,10 @@ public static partial class Scenes
 			{
 				o.name = field.Name;
 			}
+			if (value is Renderer renderer)
+			{
+				renderer.sharedMaterial = new Material(field.Name);
+			}
 			field.SetValue(script, value);
 		}
 		return script;
@@ -68,7 +72,7 @@ public static partial class Scenes
 		Make<LocalisedText>("LocalisedText");
 		GameObject director = Make("Director", 0.0f, 30.0f, 0.0f);
 		director.tag = "MainCamera";
-		director.transform.localEulerAngles = new Vector3(90.0f, 0.0f, 0.0f);
+		director.transform.localEulerAngles = new Vector3(90.0f, -90.0f, 0.0f);
 		director.AddComponent<Camera>();
 		director.AddComponent<AudioSource>().clip = new AudioClip { name = "Music" };
 		Director d = director.AddComponent<Director>();

@@ -88,7 +88,7 @@ public class LevelDesign : MonoBehaviour
 				for (int i=0;i<triangles.Length;i+=3) 
 				{
 					// OBJ indices start at 1, hence the plus one on every index.
-					sb.Append(string.Format("f {2}/{2}/{1} {1}/{1}/{1} {0}/{0}/{0}\n", triangles[i]+1, triangles[i+1]+1, triangles[i+2]+1));
+					sb.Append(string.Format("f {2}/{2}/{2} {1}/{1}/{1} {0}/{0}/{0}\n", triangles[i]+1, triangles[i+1]+1, triangles[i+2]+1));
 				}
 			}
 			

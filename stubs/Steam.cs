@@ -45,9 +45,18 @@ namespace Steamworks
 		public uint m_nMaxProgress;
 	}
 
+	/// <summary>Callbacks belong to the scripts that made them, so they go with the scene.</summary>
+	internal static class CallbackDispatcher
+	{
+		internal static readonly List<Action> _Clears = new List<Action>();
+		internal static void Reset() { _Clears.ForEach(clear => clear()); }
+	}
+
 	public class Callback<T>
 	{
 		internal static readonly List<Action<T>> _Handlers = new List<Action<T>>();
+
+		static Callback() { CallbackDispatcher._Clears.Add(_Handlers.Clear); }
 
 		public static Callback<T> Create(Action<T> handler)
 		{

@@ -87,6 +87,8 @@ namespace UnityEngine
 	{
 		static HashSet<(Collider, Collider)> _Touching = new HashSet<(Collider, Collider)>();
 
+		internal static void Clear() { _Touching.Clear(); }
+
 		internal static void Step(float dt, List<GameObject> objects)
 		{
 			foreach (GameObject go in objects.ToList())
@@ -99,22 +101,18 @@ namespace UnityEngine
 			}
 
 			List<Collider> colliders = objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Collider>()).Where(c => c != null && c.enabled).ToList();
+			Vector3[] centres = colliders.Select(c => c.Centre).ToArray();
+			float[] reaches = colliders.Select(c => c.Reach).ToArray();
+			bool[] moving = colliders.Select(c => c.GetComponent<Rigidbody>() != null).ToArray();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
-				Collider a = colliders[i];
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
-					Collider b = colliders[j];
-					if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null)
+					float dx = centres[i].x - centres[j].x, dz = centres[i].z - centres[j].z, reach = reaches[i] + reaches[j];
+					if ((moving[i] || moving[j]) && dx * dx + dz * dz < reach * reach)
 					{
-						continue;
-					}
-					Vector3 d = a.Centre - b.Centre;
-					float reach = a.Reach + b.Reach;
-					if (d.x * d.x + d.z * d.z < reach * reach)
-					{
-						now.Add((a, b));
+						now.Add((colliders[i], colliders[j]));
 					}
 				}
 			}
@@ -125,7 +123,7 @@ namespace UnityEngine
 			{
 				Contact(a, b, "Enter");
 			}
-			foreach ((Collider a, Collider b) in before.Where(p => !now.Contains(p) && colliders.Contains(p.Item1) && colliders.Contains(p.Item2)).ToList())
+			foreach ((Collider a, Collider b) in before.Where(p => !now.Contains(p) && p.Item1.enabled && p.Item2.enabled && p.Item1.gameObject.activeSelf && p.Item2.gameObject.activeSelf).ToList())
 			{
 				if (a.isTrigger || b.isTrigger)
 				{
