@@ -16,8 +16,28 @@ static class Run
 			InputManager.DetachDevice(device);
 		}
 		Engine.ScriptErrors = 0;
+		Player.NewGame();
 		return Lines(() => Host.Start(scene, language, 1), lines);
 	}
+
+	public static Transform Place(string name, float x, float z)
+	{
+		Transform transform = GameObject.Find(name).transform;
+		transform.position = new Vector3(x, transform.position.y, z);
+		return transform;
+	}
+
+	/// <summary>Drops n pickups on the ship, one after another, as killed enemies do.</summary>
+	public static void Collect(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Find<PowerUpSpawn>("PowerUpSpawn").SpawnPowerUp(GameObject.Find("Player").transform.position);
+			Lines(null, "4");
+		}
+	}
+
+	public static string Sprite(string image) => Find<UnityEngine.UI.Image>(image).sprite.name;
 
 	/// <summary>Runs the lines in the current scene; returns what was printed.</summary>
 	public static string Lines(Action first, params string[] lines)
