@@ -24,7 +24,8 @@ public static partial class Scenes
 		// Objects that ride along with the ship follow it from their start offset.
 		Transform lineStart = Follower("AntimatterLineStart", 0.0f, Plane - 0.5f, 4.0f).transform;
 		Transform lineEnd = Follower("AntimatterLineEnd", 0.0f, Plane - 0.5f, 40.0f).transform;
-		GameObject beam = Body(Follower("AntimatterBeam", 0.0f, Plane, 20.0f), "ANTIMATTER", 16.0f, true, false);
+		GameObject beam = Body(Follower("AntimatterBeam", 0.0f, Plane, 20.0f), "ANTIMATTER", 16.0f, true, true);
+		beam.GetComponent<Rigidbody>().useGravity = false;
 		Follower("PlayerEngineContainer", 0.0f, Plane, -2.0f);
 
 		GameObject ship = Body(Make("Player", 0.0f, Plane, 0.0f), "PLAYER", 1.0f, false, true);

@@ -1,0 +1,241 @@
+using System.IO;
+using System.Linq;
+using Steamworks;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelTests
+{
+	static bool Active(string name) => GameObject.Find(name) != null;
+
+	static int Quads(string particles)
+	{
+		Vector3[] v = Run.Find<MeshFilter>(particles).mesh.vertices;
+		return Enumerable.Range(0, v.Length / 4).Count(q => v[q * 4] != Vector3.zero || v[q * 4 + 2] != Vector3.zero);
+	}
+
+	[Fact]
+	public void APostedScoreStandsInTheTableAcrossRunsAndTheRowsScroll()
+	{
+		Run.Scene("Level1", "english", "1");
+		Run.Place("Player", -10.0f, 60.0f);
+		Run.Lines(null, "120 Space");
+		Run.Place("Player", 12.0f, 30.0f);
+		Run.Lines(null, "2");
+		PlayerPrefs.Path = PlayerPrefs.Path;
+		Run.Lines(() => Engine.LoadScene("HiScores"), "10");
+		Assert.Equal("1. 600", Run.Find<TextMeshProUGUI>("Row1").text);
+		Assert.Equal("2. 0", Run.Find<TextMeshProUGUI>("Row2").text);
+		Run.Lines(null, "1 S", "20");
+		Assert.Equal("2. 0", Run.Find<TextMeshProUGUI>("Row1").text);
+		// Scrolling up past the top stays at the top.
+		Run.Lines(null, "1 W", "20", "1 W", "20");
+		Assert.Equal("1. 600", Run.Find<TextMeshProUGUI>("Row1").text);
+		Assert.Contains("scene: Title2", Run.Lines(null, "1 Return", "70"));
+	}
+
+	[Fact]
+	public void EnemiesMoveFireTakeHitsScoreDropPickupsAndExplode()
+	{
+		Run.Scene("Level1", "english", "130");
+		Assert.InRange(GameObject.Find("Blitzer").transform.position.z, 40.0f, 48.0f);
+		Assert.Contains(Run.Find<EnemyBullets>("EnemyBullets")._Bullets, b => b.IsActive());
+		Assert.NotEqual(new Vector3(10.0f, -7.3f, 45.0f), GameObject.Find("Wanderer").transform.position);
+		Assert.InRange(GameObject.Find("ZZoomer1").transform.position.z, 80.0f, 82.0f);
+
+		Run.Lines(null, "150 Space");
+		Assert.Equal("500", Run.Find<TextMeshProUGUI>("ScoreText").text);
+		Assert.Equal(999999.0f, GameObject.Find("Blitzer").transform.position.x);
+		Assert.True(Run.Find<PowerUp>("PowerUp1").IsActive());
+		Assert.True(Quads("Explosions") > 0);
+
+		Transform turret = GameObject.Find("Turret").transform;
+		Run.Place("Player", 12.0f, 12.0f);
+		Run.Lines(null, "60");
+		Assert.True(turret.forward.z < -0.5f);
+		Assert.Contains(Run.Find<Turret>("Turret")._Bullets, b => b.IsActive());
+		Run.Lines(null, "40 Space");
+		Assert.Equal("800", Run.Find<TextMeshProUGUI>("ScoreText").text);
+
+		Run.Place("Player", -10.0f, 58.0f);
+		Run.Lines(null, "60");
+		Assert.False(Active("SwarmPod"));
+		Assert.True(Active("Swarmer1"));
+		Assert.False(Run.Find<Renderer>("ZZoomer1").enabled);
+		Assert.True(Active("ZZoomerShatter1"));
+	}
+
+	[Fact]
+	public void BreakablesSwapInTheirPiecesAtTheirPoseAndDebrisAgesOut()
+	{
+		Run.Scene("Level1", "english", "2");
+		Run.Collect(6);
+		Run.Lines(null, "1 E", "10 Space");
+		Assert.True(Active("AntimatterBeam"));
+		Assert.Equal(999999.0f, GameObject.Find("Block").transform.position.x);
+		Assert.True(Active("BlockShatterDebris1"));
+		Assert.True(Active("TurretShatterDebris1"));
+
+		Run.Find<CanShatter>("Pillar").DoShatter();
+		Assert.Equal(999999.0f, GameObject.Find("Pillar").transform.position.x);
+		Assert.Equal(new Vector3(-8.0f, -7.3f, 25.0f), GameObject.Find("PillarShatter").transform.position);
+
+		Run.Find<Part>("Part").Shatter();
+		Assert.False(Active("Part"));
+		Assert.Equal(new Vector3(10.0f, -7.3f, 40.0f), GameObject.Find("PartShatter").transform.position);
+
+		// Debris ages while at least _MaxDebris pieces live.
+		Run.Lines(null, "720");
+		Assert.InRange(Engine.Objects.Count(o => o.activeSelf && o.GetComponent<Debris>() != null), 0, 3);
+	}
+
+	[Fact]
+	public void HackingFillsTheBarSpawnsMinesAndTurnsTheGeneratorOff()
+	{
+		Run.Scene("Level1", "english", "2");
+		Run.Place("Player", 0.0f, 100.0f);
+		Run.Lines(null, "30");
+		Image bar = Run.Find<Image>("_HackingBar");
+		Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
+		Assert.True(Run.Find<TextMeshProUGUI>("HACKING").faceColor.a > 200);
+		Assert.Contains(Run.Find<SignalGenerator>("SignalGenerator1")._Mines, m => m.IsActive());
+		Assert.True(Run.Find<AudioSource>("ComputerSound").volume > 0.0f);
+
+		// Leaving the zone keeps the progress.
+		Run.Place("Player", 0.0f, 85.0f);
+		Run.Lines(null, "30");
+		float kept = bar.fillAmount;
+		Run.Place("Player", 0.0f, 100.0f);
+		Run.Lines(null, "10");
+		Assert.True(bar.fillAmount > kept);
+
+		Run.Lines(null, "40");
+		Assert.True(Active("SignalGenerator1Shatter"));
+		Run.Lines(null, "70");
+		SignalGenerator generator = Run.Find<SignalGenerator>("SignalGenerator1");
+		Assert.True(generator.IsOff());
+		Assert.Equal(0.0f, generator._Shield.material.GetFloat("_Fade"));
+		Run.Lines(null, "60");
+		Assert.Equal(0, Run.Find<TextMeshProUGUI>("HACKING").faceColor.a);
+	}
+
+	[Fact]
+	public void TurningEveryGeneratorOffCompletesTheLevel()
+	{
+		Run.Scene("Level1", "english", "2");
+		Run.Place("Player", 0.0f, 100.0f);
+		Run.Lines(null, "130");
+		Assert.False(Run.Find<Damage>("Damage").IsLevelOver());
+		Run.Place("Player", 0.0f, 130.0f);
+		Run.Lines(null, "130");
+		Assert.True(Run.Find<Damage>("Damage").IsLevelOver());
+		Assert.Equal("_LevelComplete", Run.Find<AudioSource>("PowerUpVoice").clip.name);
+		Run.Lines(null, "70");
+		Assert.Equal(0.0f, GameObject.Find("LEVELCOMPLETE").transform.position.x);
+		Assert.False(Active("LevelMesh"));
+		Assert.True(Active("LevelShatter"));
+		Assert.NotEqual(Vector3.zero, GameObject.Find("Level").transform.position);
+		Assert.Contains("LEVEL1_COMPLETE", SteamUserStats.Achievements);
+		Assert.Equal(new Vector3(5.0f, -7.3f, 140.0f), GameObject.Find("LifePod").transform.position);
+
+		Run.Lines(null, "60");
+		Assert.Equal("0%", Run.Find<TextMeshProUGUI>("_OCDAmount").text);
+		Assert.Equal("10", Run.Find<TextMeshProUGUI>("ScoreText").text);
+		Assert.Equal(10, PlayerPrefs.GetInt("HISCORE0"));
+		Assert.Contains("scene: Title2", Run.Lines(null, "150"));
+	}
+
+	[Fact]
+	public void ParticlesWriteAQuadPerLiveParticleAndExpire()
+	{
+		Run.Scene("Level1", "english", "1");
+		// The thrust emitter prewarms ten batches of two; the environment places twenty.
+		Assert.True(Quads("Effects") >= 40);
+
+		int explosions = Quads("Explosions");
+		Run.Find<Emitter>("ExplosionEmitter").OneShotOneParticleWithDelay(5.0f, -7.3f, 50.0f, 0.0f);
+		Run.Lines(null, "1");
+		Assert.Equal(explosions + 1, Quads("Explosions"));
+		Mesh mesh = Run.Find<MeshFilter>("Explosions").mesh;
+		int q = Enumerable.Range(0, mesh.vertices.Length / 4).First(i => Vector3.Distance((mesh.vertices[i * 4] + mesh.vertices[i * 4 + 2]) / 2.0f, new Vector3(5.0f, -7.3f, 50.0f)) < 1.0f);
+		Assert.Equal(0.25f, mesh.uv[q * 4 + 2].x - mesh.uv[q * 4].x, 3);
+		Run.Lines(null, "120");
+		Assert.Equal(0, Quads("Explosions"));
+
+		// The antimatter beam draws its line of particles.
+		Run.Collect(6);
+		int before = Quads("Effects");
+		Run.Lines(null, "1 E", "3 Space");
+		Assert.True(Quads("Effects") >= before + 10);
+	}
+
+	[Fact]
+	public void SteamStatsAreLoadedAddedToAndStoredAndAchievementsSet()
+	{
+		SteamUserStats.Stats["KILL_COUNT"] = 40;
+		SteamUserStats.Stats["DEATH_COUNT"] = 7;
+		Assert.Contains("KILL_COUNT = 40 DEATH_COUNT = 7", Run.Scene("Level1", "english", "2"));
+		string output = Run.Lines(null, "160 Space");
+		Assert.Equal(41, SteamUserStats.Stats["KILL_COUNT"]);
+		Assert.Contains("StoreStats - success", output);
+		Run.Place("Player", 12.0f, 30.0f);
+		Run.Lines(null, "150");
+		Assert.Equal(8, SteamUserStats.Stats["DEATH_COUNT"]);
+		Run.Find<Achievements>("Server").TriggerAchievement("LEVEL1_100");
+		Assert.Contains("Achievement 'LEVEL1_100' unlocked!", Run.Lines(null, "1"));
+	}
+
+	[Fact]
+	public void ExportWritesTheMergedMirroredLevel()
+	{
+		string old = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+		try
+		{
+			Run.Scene("Level1", "english", "1");
+			Assert.False(File.Exists("Level.obj"));
+			Run.Lines(() => Host.Start("Level1", "english", 1, true), "1");
+			string[] obj = File.ReadAllLines("Level.obj");
+			Assert.Equal(8, obj.Count(l => l.StartsWith("v ")));
+			Assert.Contains("v -1 -10 11", obj);
+			Assert.Contains("f 3/3/3 2/2/2 1/1/1", obj);
+			Assert.Contains("usemtl LevelMaterial", obj);
+			Assert.False(Active("Floor"));
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(old);
+		}
+	}
+
+	[Fact]
+	public void SmallLevelPartsDoWhatTheirCodeSays()
+	{
+		Run.Scene("Level1", "english", "61");
+		Assert.InRange(GameObject.Find("Spinner").transform.localEulerAngles.y, 89.0f, 93.0f);
+		Sequencer sequencer = Run.Find<Sequencer>("Sequencer");
+		Assert.Equal((1, 2), (sequencer._CurrentWaveIndex, sequencer._NextWave));
+		Vector3 ship = GameObject.Find("Player").transform.position;
+		Assert.Equal(ship + new Vector3(0.0f, 37.3f, 0.0f), GameObject.Find("Director").transform.position);
+		Assert.Equal(GameObject.Find("Director").transform.position, GameObject.Find("Skybox").transform.position);
+
+		Assert.False(Active("Sleeper"));
+		Run.Place("Player", 0.0f, 20.0f);
+		Run.Lines(null, "2");
+		Assert.True(Active("Sleeper"));
+		Run.Place("Player", 0.0f, 35.0f);
+		Run.Lines(null, "2");
+		AIEmitter emitter = Run.Find<AIEmitter>("AIEmitter");
+		Assert.Equal((5, 0.5f), (emitter._ChannelCount, emitter._ChannelInterval));
+
+		Run.Find<PatternBonus>("PatternBonus").Play();
+		Run.Lines(null, "30");
+		Assert.True(Run.Find<AudioSource>("PatternBonus").isPlaying);
+		Assert.Equal(20.0f, GameObject.Find("PatternBonus").transform.position.x, 0);
+		Run.Lines(null, "200");
+		Assert.False(sequencer._Active);
+		Assert.Equal(40.0f, GameObject.Find("PatternBonus").transform.position.x);
+	}
+}
