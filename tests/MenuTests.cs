@@ -16,6 +16,7 @@ public class MenuTests
 
 		Run.Scene("Title2", "english", "10", "1 W", "20", "1 Return");
 		Assert.True(Engine.QuitRequested);
+		Assert.Contains("scene: Settings", Run.Scene("Title2", "english", "10", "1 S", "20", "1 Return", "70"));
 	}
 
 	[Fact]

@@ -15,7 +15,6 @@ static class Run
 		{
 			InputManager.DetachDevice(device);
 		}
-		Engine.ScriptErrors = 0;
 		Player.NewGame();
 		return Lines(() => Host.Start(scene, language, 1), lines);
 	}
@@ -57,6 +56,7 @@ static class Run
 		{
 			Console.SetOut(console);
 		}
+		Xunit.Assert.DoesNotContain("Exception in", output.ToString());
 		return output.ToString();
 	}
 
