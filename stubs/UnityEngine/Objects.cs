@@ -29,7 +29,6 @@ namespace UnityEngine
 			Engine.Register(this);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => _Active;
 		public bool active { get => _Active; set => SetActive(value); }
 
@@ -98,7 +97,6 @@ namespace UnityEngine
 		public Vector3 position;
 		public Vector3 localScale = Vector3.one;
 
-		public Vector3 localPosition { get => position; set => position = value; }
 		public Quaternion rotation
 		{
 			get => _Rotation;
@@ -109,7 +107,6 @@ namespace UnityEngine
 			get => _Euler;
 			set { _Euler = value; _Rotation = Quaternion.Euler(value); }
 		}
-		public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
 		public Vector3 forward => _Rotation * Vector3.forward;
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{

@@ -13,7 +13,7 @@ namespace UnityEngine
 		None = 0,
 		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component
@@ -22,7 +22,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public float drag;
 		public float angularDrag = 0.05f;
-		public float mass = 1.0f;
 		public bool useGravity = true;
 		public RigidbodyConstraints constraints;
 		Vector3 _Force;
@@ -34,7 +33,7 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			velocity += _Force / mass * dt;
+			velocity += _Force * dt;
 			if (useGravity)
 			{
 				velocity.y -= 9.81f * dt;
@@ -45,7 +44,7 @@ namespace UnityEngine
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0.0f;
 			transform.position += velocity * dt;
 
-			angularVelocity += _Torque / mass * dt;
+			angularVelocity += _Torque * dt;
 			angularVelocity *= Math.Max(0.0f, 1.0f - angularDrag * dt);
 			if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) angularVelocity.x = 0.0f;
 			if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) angularVelocity.y = 0.0f;
@@ -80,7 +79,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 	}
 
 	public static class Physics
@@ -141,8 +139,8 @@ namespace UnityEngine
 			}
 			else
 			{
-				Engine.Send(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject, collider = b });
-				Engine.Send(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject, collider = a });
+				Engine.Send(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject });
+				Engine.Send(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject });
 			}
 		}
 	}
