@@ -93,6 +93,7 @@ public static partial class Scenes
 
 		Seeker seeker = Body(Make("Seeker", 9999999.0f, Plane, 9999999.0f), "SEEKER", 1.0f, true, true).AddComponent<Seeker>();
 		seeker.GetComponent<Rigidbody>().useGravity = false;
+		seeker.GetComponent<Rigidbody>().drag = 1.0f;
 		seeker._MinTargetDistance = 30.0f;
 		seeker._Speed = 40.0f;
 		seeker._MaxVelocity = 30.0f;

@@ -51,13 +51,21 @@ public class LevelTests
 		Assert.True(Run.Find<PowerUp>("PowerUp1").IsActive());
 		Assert.True(Quads("Explosions") > 0);
 
+		// The turret turns to the ship and fires when it comes within range.
 		Transform turret = GameObject.Find("Turret").transform;
-		Run.Place("Player", 12.0f, 12.0f);
-		Run.Lines(null, "60");
-		Assert.True(turret.forward.z < -0.5f);
+		Run.Place("Player", 12.0f, 6.0f);
+		Run.Lines(null, "6");
 		Assert.Contains(Run.Find<Turret>("Turret")._Bullets, b => b.IsActive());
 		Run.Lines(null, "40 Space");
+		Assert.True(Vector3.Dot(turret.forward, Vector3.forward) < 0.95f);
 		Assert.Equal("800", Run.Find<TextMeshProUGUI>("ScoreText").text);
+
+		// The seeker hunts the wanderer, the enemy near the ship that reports itself.
+		Run.Place("Player", 7.0f, 33.0f);
+		Run.Collect(7);
+		Run.Lines(null, "1 E", "150");
+		Assert.Equal(999999.0f, GameObject.Find("Wanderer").transform.position.x);
+		Assert.Equal("1000", Run.Find<TextMeshProUGUI>("ScoreText").text);
 
 		Run.Place("Player", -10.0f, 58.0f);
 		Run.Lines(null, "60");

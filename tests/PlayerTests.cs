@@ -85,9 +85,11 @@ public class PlayerTests
 	public void KillsOfOneTypeInARowMultiplyTheScore()
 	{
 		Run.Scene("Level1", "english", "1");
+		Steamworks.SteamUserStats.Stats.TryGetValue("KILL_COUNT", out int kills);
 		Run.Place("Player", -10.0f, 60.0f);
 		Run.Lines(null, "120 Space");
 		Assert.Equal("600  3X", Run.Find<TextMeshProUGUI>("ScoreText").text);
+		Assert.Equal(kills + 3, Steamworks.SteamUserStats.Stats["KILL_COUNT"]);
 
 		// A kill of another type starts the multiplier again.
 		Run.Place("Player", 12.0f, 22.0f);
