@@ -85,10 +85,7 @@ namespace UnityEngine
 		internal bool _Started;
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-	}
+	public class ScriptableObject : Object { }
 
 	public class Transform : Component
 	{
