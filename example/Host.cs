@@ -96,9 +96,8 @@ public static class Host
 		Input.SetHeldKeys(keys);
 		if (_Pad != null)
 		{
-			foreach (string field in new[] { "LeftStickX", "LeftStickY", "RightStickX", "RightStickY", "Command", "Action1", "Action2", "LeftBumper", "RightBumper", "LeftTrigger", "RightTrigger", "DPadUp", "DPadDown", "DPadLeft", "DPadRight" })
+			foreach (InputControl control in _Pad.Controls())
 			{
-				InputControl control = _Pad.Control(field);
 				control.Value = held.TryGetValue(control, out float value) ? value : 0.0f;
 			}
 		}

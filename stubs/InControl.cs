@@ -45,7 +45,7 @@ namespace InControl
 		/// <summary>The control with the given field name, for example "Action1"; null when there is none.</summary>
 		public InputControl Control(string name) => GetType().GetField(name)?.GetValue(this) as InputControl;
 
-		internal IEnumerable<InputControl> Controls()
+		public IEnumerable<InputControl> Controls()
 		{
 			foreach (var field in GetType().GetFields())
 			{
