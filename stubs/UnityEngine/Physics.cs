@@ -59,13 +59,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
 		/// <summary>The reach of the collider on the x-z plane, in world units.</summary>
-		internal virtual float Reach => 0.5f * Math.Max(Math.Abs(transform.localScale.x), Math.Abs(transform.localScale.z));
-		internal virtual Vector3 Centre => transform.position;
+		internal abstract float Reach { get; }
+		internal abstract Vector3 Centre { get; }
 	}
 
 	public class SphereCollider : Collider
