@@ -162,6 +162,7 @@ public static partial class Scenes
 		damage._LevelCompleteAchievement100 = "LEVEL1_100";
 		LevelCompleted banner = Text("LEVELCOMPLETE").gameObject.AddComponent<LevelCompleted>();
 		(banner._StartX, banner._EndX, banner._Speed) = (-40.0f, 0.0f, 1.0f);
+		banner.transform.position = new Vector3(banner._StartX, 0.0f, 0.0f);
 		damage._LevelCompleted = banner;
 		damage._Shields = new[] { Generator("SignalGenerator1", 100.0f, explosion, fader), Generator("SignalGenerator2", 130.0f, explosion, fader) };
 		Fill(damage);
@@ -213,6 +214,7 @@ public static partial class Scenes
 		lifePod.GetComponent<Rigidbody>().useGravity = false;
 		(lifePod._Emitter, lifePod._SpawnEmitter, lifePod._ScoreValue, lifePod._Type) = (explosion, explosion, 1000, 5);
 		Body(Make("ExtraLife", -8.0f, Plane, 10.0f), "Untagged", 1.0f, true, false);
+		Body(Make("Blockade", -15.0f, Plane, 10.0f), "BLOCKADE", 2.0f, false, false);
 	}
 
 	static void Breakables(Emitter explosion, out CanShatter pillar)
@@ -257,7 +259,7 @@ public static partial class Scenes
 	static SignalGenerator Generator(string name, float z, Emitter explosion, UIFader fader)
 	{
 		SignalGenerator generator = Body(Make(name, 0.0f, Plane, z), "Untagged", 6.0f, true, false).AddComponent<SignalGenerator>();
-		(generator._HackingBar, generator._HackingSpeed, generator._MineSpawnDelay) = (fader._HackingBar, 1.0f, 1.5f);
+		(generator._HackingBar, generator._HackingSpeed, generator._MineSpawnDelay) = (fader._HackingBar, 0.5f, 0.5f);
 		(generator._MineSpawnDistance, generator._MineSpawnMinX, generator._MineSpawnMaxX) = (15.0f, -10.0f, 10.0f);
 		generator._Mines = Enumerable.Range(1, 3).Select(i =>
 		{
@@ -333,7 +335,7 @@ public static partial class Scenes
 		return drone;
 	}
 
-	/// <summary>A Shatter with its debris pieces, all posed where the owner breaks.</summary>
+	/// <summary>A Shatter with its debris pieces as children a little apart, so they come on where the owner poses it.</summary>
 	static Shatter ShatterObject(string name, int pieces)
 	{
 		Shatter shatter = Make<Shatter>(name);
@@ -341,6 +343,8 @@ public static partial class Scenes
 		shatter._Debris = Enumerable.Range(1, pieces).Select(i =>
 		{
 			GameObject go = Make(name + "Debris" + i);
+			go.transform.parent = shatter.transform;
+			go.transform.localPosition = new Vector3(i - 0.5f * (pieces + 1), 0.0f, 0.0f);
 			go.AddComponent<SphereCollider>();
 			go.AddComponent<Rigidbody>();
 			return go.AddComponent<Debris>();

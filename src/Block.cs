@@ -49,9 +49,8 @@ public class Block : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Does not check _Active, so a parked block could be killed again if antimatter reached
-        // it.
-        if (other.tag == _AntimatterTag)
+        // Checks _Active, so the parked block is not killed again by antimatter parked at the same point.
+        if (other.tag == _AntimatterTag && _Active)
         {
             Kill();
         }

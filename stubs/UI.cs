@@ -8,7 +8,9 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Sprite sprite;
-		public float fillAmount = 1.0f;
+		float _Fill = 1.0f;
+		/// <summary>As in the engine, kept within 0 to 1.</summary>
+		public float fillAmount { get => _Fill; set => _Fill = Mathf.Clamp01(value); }
 	}
 }
 

@@ -104,7 +104,7 @@ public class LevelTests
 	{
 		Run.Scene("Level1", "english", "2");
 		Run.Place("Player", 0.0f, 100.0f);
-		Run.Lines(null, "30");
+		Run.Lines(null, "60");
 		Image bar = Run.Find<Image>("_HackingBar");
 		Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
 		Assert.True(Run.Find<TextMeshProUGUI>("HACKING").faceColor.a > 200);
@@ -119,7 +119,7 @@ public class LevelTests
 		Run.Lines(null, "10");
 		Assert.True(bar.fillAmount > kept);
 
-		Run.Lines(null, "40");
+		Run.Lines(null, "60");
 		Assert.True(Active("SignalGenerator1Shatter"));
 		Run.Lines(null, "70");
 		SignalGenerator generator = Run.Find<SignalGenerator>("SignalGenerator1");
@@ -134,10 +134,10 @@ public class LevelTests
 	{
 		Run.Scene("Level1", "english", "2");
 		Run.Place("Player", 0.0f, 100.0f);
-		Run.Lines(null, "130");
+		Run.Lines(null, "190");
 		Assert.False(Run.Find<Damage>("Damage").IsLevelOver());
 		Run.Place("Player", 0.0f, 130.0f);
-		Run.Lines(null, "130");
+		Run.Lines(null, "190");
 		Assert.True(Run.Find<Damage>("Damage").IsLevelOver());
 		Assert.Equal("_LevelComplete", Run.Find<AudioSource>("PowerUpVoice").clip.name);
 		Run.Lines(null, "70");
@@ -185,7 +185,7 @@ public class LevelTests
 		SteamUserStats.Stats["KILL_COUNT"] = 40;
 		SteamUserStats.Stats["DEATH_COUNT"] = 7;
 		Assert.Contains("KILL_COUNT = 40 DEATH_COUNT = 7", Run.Scene("Level1", "english", "2"));
-		string output = Run.Lines(null, "160 Space");
+		string output = Run.Lines(null, "250 Space");
 		Assert.Equal(41, SteamUserStats.Stats["KILL_COUNT"]);
 		Assert.Contains("StoreStats - success", output);
 		Run.Place("Player", 12.0f, 30.0f);

@@ -1,6 +1,6 @@
 // Stand-in for the game engine's drawing state. No renderer is rebuilt: renderers, materials,
 // shader globals, meshes, sprites, the camera and the screen keep the values the scripts set, and
-// the mesh and camera maths is done for real.
+// the mesh and camera maths (and so what the camera sees) is done for real.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -143,6 +143,15 @@ namespace UnityEngine
 			float aspect = (float)Screen.width / Screen.height;
 			Vector3 local = new Vector3((p.x / Screen.width * 2.0f - 1.0f) * half * aspect, (p.y / Screen.height * 2.0f - 1.0f) * half, p.z);
 			return transform.position + transform.rotation * local;
+		}
+
+		/// <summary>Whether a world point lies inside the view: ScreenToWorldPoint the other way round.</summary>
+		internal bool Sees(Vector3 p)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float half = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+			float aspect = (float)Screen.width / Screen.height;
+			return local.z > 0.0f && Math.Abs(local.y) <= half && Math.Abs(local.x) <= half * aspect;
 		}
 	}
 

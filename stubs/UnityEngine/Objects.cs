@@ -1,6 +1,6 @@
 // Stand-in for the game engine's objects: Object, GameObject, Component, Behaviour, MonoBehaviour,
-// Transform (flat: no parents, so local and world values are the same), ScriptableObject and the
-// inspector attributes. The engine cannot be had here; the frame that drives these is in Engine.cs.
+// Transform (a parent carries its children's positions; rotation and scale are each object's own),
+// ScriptableObject and the inspector attributes. The engine cannot be had here; the frame that drives these is in Engine.cs.
 using System;
 using System.Collections.Generic;
 
@@ -91,8 +91,21 @@ namespace UnityEngine
 	{
 		Vector3 _Euler;
 		Quaternion _Rotation = Quaternion.identity;
-		public Vector3 position;
+		Transform _Parent;
+		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
+
+		/// <summary>As in the engine, a child keeps its world position when it is given a parent.</summary>
+		public Transform parent
+		{
+			get => _Parent;
+			set { Vector3 world = position; _Parent = value; position = world; }
+		}
+		public Vector3 position
+		{
+			get => _Parent == null ? localPosition : _Parent.localToWorldMatrix.MultiplyPoint3x4(localPosition);
+			set => localPosition = _Parent == null ? value : _Parent.InverseTransformPoint(value);
+		}
 
 		public Quaternion rotation
 		{
