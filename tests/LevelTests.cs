@@ -83,7 +83,11 @@ public class LevelTests
 		Run.Lines(null, "1 E", "10 Space");
 		Assert.True(Active("AntimatterBeam"));
 		Assert.Equal(999999.0f, GameObject.Find("Block").transform.position.x);
-		Assert.True(Active("BlockShatterDebris1"));
+		// The pieces come on where the block stood, and the parked block is not killed again.
+		Run.Lines(null, "10");
+		Assert.Equal(new Vector3(8.0f, -7.3f, 20.0f), GameObject.Find("BlockShatter").transform.position);
+		Vector3 piece = GameObject.Find("BlockShatterDebris1").transform.position;
+		Assert.Equal((7.0f, 20.0f), (piece.x, piece.z));
 		Assert.True(Active("TurretShatterDebris1"));
 
 		Run.Find<CanShatter>("Pillar").DoShatter();
@@ -136,6 +140,7 @@ public class LevelTests
 		Run.Place("Player", 0.0f, 100.0f);
 		Run.Lines(null, "190");
 		Assert.False(Run.Find<Damage>("Damage").IsLevelOver());
+		Assert.Equal(-40.0f, GameObject.Find("LEVELCOMPLETE").transform.position.x);
 		Run.Place("Player", 0.0f, 130.0f);
 		Run.Lines(null, "190");
 		Assert.True(Run.Find<Damage>("Damage").IsLevelOver());

@@ -1,4 +1,8 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,7 +44,11 @@ public class PlayerTests
 		Assert.InRange(bullets[0].transform.position.z - ship.position.z, 4.0f, 6.0f);
 		Run.Lines(null, "14 Space");
 		Assert.Equal(2, bullets.Count(b => b.IsActive()));
-		Run.Lines(null, "100");
+		// Leaving the view returns a shot to the pool before its time is up.
+		Run.Lines(null, "30");
+		Assert.False(bullets[0].IsActive());
+		Assert.Equal(999999.0f, bullets[0].transform.position.x);
+		Run.Lines(null, "70");
 		Assert.DoesNotContain(bullets, b => b.IsActive());
 
 		// Facing left, the muzzle and the shots turn round.
@@ -82,6 +90,27 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void OneLifeOfPlayCollectsEightPickupsAndTakesTheShield()
+	{
+		// The program itself, started fresh as a person starts it, with the route's key script.
+		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.WorkingDirectory = Directory.CreateTempSubdirectory().FullName;
+		foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Example.dll"), "Level1", "--seed", "1" })
+		{
+			start.ArgumentList.Add(arg);
+		}
+		using Process run = Process.Start(start);
+		run.StandardInput.Write(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Level1.keys")));
+		run.StandardInput.Close();
+		string output = run.StandardOutput.ReadToEnd();
+		run.WaitForExit();
+		Assert.Single(Regex.Matches(output, "scene: Level1"));
+		Assert.Contains("_Life3 (0.00, 0.00, 0.00) sprite=none fill=1.00\n", output);
+		Assert.Matches(@"_ShieldOnImage \S+ \S+ \S+ sprite=none fill=[0-9.]+\n", output);
+		Assert.DoesNotContain("Exception in", output);
+	}
+
+	[Fact]
 	public void KillsOfOneTypeInARowMultiplyTheScore()
 	{
 		Run.Scene("Level1", "english", "1");
@@ -107,8 +136,9 @@ public class PlayerTests
 		Run.Lines(null, "2");
 		Assert.Equal(3, player.GetNumberOfLivesLeft());
 
-		Run.Place("Player", 12.0f, 30.0f);
-		Run.Lines(null, "2");
+		// Flying into the blockade costs a life.
+		Run.Place("Player", -15.0f, 5.0f);
+		Run.Lines(null, "40 D");
 		Assert.True(player.IsDead());
 		Assert.Equal(2, player.GetNumberOfLivesLeft());
 		Assert.Contains("scene: Level1", Run.Lines(null, "330"));
