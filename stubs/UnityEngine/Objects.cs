@@ -1,6 +1,7 @@
 // Stand-in for the game engine's objects: Object, GameObject, Component, Behaviour, MonoBehaviour,
 // Transform (a parent carries its children's positions; rotation and scale are each object's own),
-// ScriptableObject and the inspector attributes. The engine cannot be had here; the frame that drives these is in Engine.cs.
+// ScriptableObject and the inspector attributes. The engine cannot be had here; the frame that
+// drives these is in Engine.cs.
 using System;
 using System.Collections.Generic;
 
