@@ -67,6 +67,12 @@ public class JoyPad : MonoBehaviour
 	public float _PlayerEngineOpacitySpeed = 2f;
 	private float _PlayerEngineScale = 1f;
 
+	// The input manager's events outlast the scene, so the handlers are kept to be taken off again
+	// in OnDestroy.
+	static readonly System.Action<InputDevice> _LogAttached = inputDevice => Debug.Log( "Attached: " + inputDevice.Name );
+	static readonly System.Action<InputDevice> _LogDetached = inputDevice => Debug.Log( "Detached: " + inputDevice.Name );
+	static readonly System.Action<InputDevice> _LogActiveDeviceChanged = inputDevice => Debug.Log( "Active device changed to: " + inputDevice.Name );
+
 	// Use this for initialization
 	void Start () 
 	{
@@ -87,9 +93,9 @@ public class JoyPad : MonoBehaviour
 		
 		// Monitor InControl input (device layer)
 
-		InputManager.OnDeviceAttached += inputDevice => Debug.Log( "Attached: " + inputDevice.Name );
-		InputManager.OnDeviceDetached += inputDevice => Debug.Log( "Detached: " + inputDevice.Name );
-		InputManager.OnActiveDeviceChanged += inputDevice => Debug.Log( "Active device changed to: " + inputDevice.Name );
+		InputManager.OnDeviceAttached += _LogAttached;
+		InputManager.OnDeviceDetached += _LogDetached;
+		InputManager.OnActiveDeviceChanged += _LogActiveDeviceChanged;
 
 		// Pad input is read in the InControl update callback rather than Update, so the pause
 		// toggle still runs while timeScale is zero.
@@ -119,6 +125,14 @@ public class JoyPad : MonoBehaviour
 
 		Shader.SetGlobalFloat("_PlayerEngineOpacity", 0.2f);
 		Shader.SetGlobalFloat("_PlayerEngineScale", 1.0f);
+	}
+
+	void OnDestroy()
+	{
+		InputManager.OnDeviceAttached -= _LogAttached;
+		InputManager.OnDeviceDetached -= _LogDetached;
+		InputManager.OnActiveDeviceChanged -= _LogActiveDeviceChanged;
+		InputManager.OnUpdate -= HandleInputUpdate;
 	}
 	
 	

@@ -98,15 +98,21 @@ public class TitleJoypad : MonoBehaviour
 
     public TextMeshProUGUI _ResText;
 
+    // The input manager's events outlast the scene, so the handlers are kept to be taken off again
+    // in OnDestroy.
+    static readonly System.Action<InputDevice> _LogAttached = inputDevice => Debug.Log("Attached: " + inputDevice.Name);
+    static readonly System.Action<InputDevice> _LogDetached = inputDevice => Debug.Log("Detached: " + inputDevice.Name);
+    static readonly System.Action<InputDevice> _LogActiveDeviceChanged = inputDevice => Debug.Log("Active device changed to: " + inputDevice.Name);
+
     /// <summary>
     /// Start method
     /// </summary>
     private void Start()
     {
         // Listen to when the active device type changes.
-        InControl.InputManager.OnDeviceAttached += inputDevice => Debug.Log("Attached: " + inputDevice.Name);
-        InControl.InputManager.OnDeviceDetached += inputDevice => Debug.Log("Detached: " + inputDevice.Name);
-        InControl.InputManager.OnActiveDeviceChanged += inputDevice => Debug.Log("Active device changed to: " + inputDevice.Name);
+        InControl.InputManager.OnDeviceAttached += _LogAttached;
+        InControl.InputManager.OnDeviceDetached += _LogDetached;
+        InControl.InputManager.OnActiveDeviceChanged += _LogActiveDeviceChanged;
         InControl.InputManager.OnUpdate += HandleInputUpdate;
 
         if (InControl.InputManager.Devices.Count == 0)
@@ -245,6 +251,14 @@ public class TitleJoypad : MonoBehaviour
 
 
         }
+    }
+
+    private void OnDestroy()
+    {
+        InControl.InputManager.OnDeviceAttached -= _LogAttached;
+        InControl.InputManager.OnDeviceDetached -= _LogDetached;
+        InControl.InputManager.OnActiveDeviceChanged -= _LogActiveDeviceChanged;
+        InControl.InputManager.OnUpdate -= HandleInputUpdate;
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for the pad input library (InControl). No pad can be read here: the host attaches a
 // device and holds its controls by name; the manager works out WasPressed and raises OnUpdate once
-// a frame. Its manager lives in each scene, so the events are cleared when a scene loads.
+// a frame. Its events are static and outlast a scene, as statics do in the engine.
 using System;
 using System.Collections.Generic;
 
@@ -109,14 +109,6 @@ namespace InControl
 				}
 			}
 			OnUpdate?.Invoke(tick, dt);
-		}
-
-		internal static void ResetEvents()
-		{
-			OnDeviceAttached = null;
-			OnDeviceDetached = null;
-			OnActiveDeviceChanged = null;
-			OnUpdate = null;
 		}
 	}
 }

@@ -159,6 +159,10 @@ public class PlayerTests
 	[Fact]
 	public void ThePadPausesTheGameAndThePauseMenuChangesVolumeContinuesAndQuits()
 	{
+		// The scene before took its pad handlers with it: the two scripts of this one log the pad once each.
+		Run.Scene("Level1", "english", "1");
+		Assert.Equal(2, Regex.Matches(Run.Scene("Level1", "english", "1", "pad"), "Attached: Pad").Count);
+
 		Run.Scene("Level1", "english", "pad", "10", "1 pad:Command", "2");
 		Assert.Equal(0.0f, Time.timeScale);
 		Assert.True(Run.Find<TextMeshProUGUI>("PAUSED").enabled);
