@@ -97,8 +97,8 @@ public class Damage : MonoBehaviour
 		_Colour1 	= new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		_Audio 		= GetComponent<AudioSource>();
 		_ExplosionPool	= GameObject.Find("ExplosionPool").GetComponent<ExplosionPool>();
-		// The shatter mesh is optional, but Update swaps to it at damage 0.2 without a null check,
-		// so a level without one must never reach that point.
+		// The shatter mesh is optional; without one, Update leaves the main mesh in place at damage
+		// 0.2.
 		if (_ShatterMesh != null)
 		{
 			_ShatterTransform	= _ShatterMesh.GetComponent<Transform>();
@@ -123,6 +123,7 @@ public class Damage : MonoBehaviour
 	{
 		_Replay 	= bReplay;
 		_FadeOut 	= true;
+		_FadeIn 	= false;
 	}
 
 	public bool IsLevelOver()
@@ -195,11 +196,14 @@ public class Damage : MonoBehaviour
 			if (_DamageLevel > 0.2f && _ShatterVisible == false)
 			{
 				_ShatterVisible = true;
-				_MainMesh.SetActive(false);
-				_ShatterMesh.SetActive(true);
-				_ShatterTransform.position 			= _MainTransform.position;
-				_ShatterTransform.localEulerAngles 	= _MainTransform.localEulerAngles;
-				_ShatterTransform.localScale 		= _MainTransform.localScale;
+				if (_ShatterMesh != null)
+				{
+					_MainMesh.SetActive(false);
+					_ShatterMesh.SetActive(true);
+					_ShatterTransform.position 			= _MainTransform.position;
+					_ShatterTransform.localEulerAngles 	= _MainTransform.localEulerAngles;
+					_ShatterTransform.localScale 		= _MainTransform.localScale;
+				}
 
 				for (i = 0; i < _ShatterObjects.Length; i++)
 				{

@@ -158,6 +158,15 @@ public class LevelTests
 		Assert.Equal("10", Run.Find<TextMeshProUGUI>("ScoreText").text);
 		Assert.Equal(10, PlayerPrefs.GetInt("HISCORE0"));
 		Assert.Contains("scene: Title2", Run.Lines(null, "150"));
+
+		// A level without a shatter mesh keeps its main mesh.
+		Run.Scene("Level1", "english", "2");
+		Run.Find<Damage>("Damage")._ShatterMesh = null;
+		Run.Place("Player", 0.0f, 100.0f);
+		Run.Lines(null, "190");
+		Run.Place("Player", 0.0f, 130.0f);
+		Run.Lines(null, "190", "70");
+		Assert.True(Active("LevelMesh"));
 	}
 
 	[Fact]

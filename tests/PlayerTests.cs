@@ -154,6 +154,11 @@ public class PlayerTests
 			output += Run.Lines(null, "2", "500");
 		}
 		Assert.Contains("scene: GameLost", output);
+
+		// A fade-out asked for while the level still fades in goes through to the reload.
+		Run.Scene("Level1", "english", "10");
+		Run.Find<Damage>("Damage").FadeOut(true);
+		Assert.Contains("scene: Level1", Run.Lines(null, "30"));
 	}
 
 	[Fact]
