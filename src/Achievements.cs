@@ -27,9 +27,9 @@ public class Achievements : MonoBehaviour
     int _LocalKillCount;
 
     /// <summary>
-    /// Unused by the shown code; the death count sent to Steam comes only from _SteamDeathCount.
+    /// Deaths this session not yet stored, added to the loaded _SteamDeathCount as kills are.
     /// </summary>
-    int _LocalDeathCount = 99;
+    int _LocalDeathCount;
     int _SteamDeathCount;
 
     bool _SteamAlive;
@@ -108,16 +108,14 @@ public class Achievements : MonoBehaviour
             case STATS.KILL_COUNT:
                 _LocalKillCount++;
 
-                // Steam receives the loaded total plus kills this session, e.g. 40 loaded and 3
+                // Steam receives the loaded total plus kills not yet stored, e.g. 40 loaded and 3
                 // local gives 43, so a reload of _SteamKillCount does not lose session kills.
                 SteamUserStats.SetStat("KILL_COUNT", _SteamKillCount + _LocalKillCount);
                 break;
             case STATS.DEATH_COUNT:
-                // Deaths increment the loaded value directly, so a reload from Steam replaces any
-                // deaths counted since the last load.
-                _SteamDeathCount++;
+                _LocalDeathCount++;
 
-                SteamUserStats.SetStat("DEATH_COUNT", _SteamDeathCount);
+                SteamUserStats.SetStat("DEATH_COUNT", _SteamDeathCount + _LocalDeathCount);
                 break;
         }
 
@@ -167,6 +165,11 @@ public class Achievements : MonoBehaviour
             if (EResult.k_EResultOK == pCallback.m_eResult)
             {
                 Debug.Log("StoreStats - success");
+                // The stored totals now hold the session's counts, which a reload reads back.
+                _SteamKillCount += _LocalKillCount;
+                _LocalKillCount = 0;
+                _SteamDeathCount += _LocalDeathCount;
+                _LocalDeathCount = 0;
             }
             else if (EResult.k_EResultInvalidParam == pCallback.m_eResult)
             {

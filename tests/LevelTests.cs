@@ -202,8 +202,15 @@ public class LevelTests
 		string output = Run.Lines(null, "250 Space");
 		Assert.Equal(41, SteamUserStats.Stats["KILL_COUNT"]);
 		Assert.Contains("StoreStats - success", output);
-		Run.Place("Player", 12.0f, 30.0f);
-		Run.Lines(null, "150");
+		// Stats loaded again after the kill was stored count it once.
+		GameObject server = GameObject.Find("Server");
+		server.SetActive(false);
+		server.SetActive(true);
+		Run.Place("Player", 12.0f, 6.0f);
+		Run.Lines(null, "46 Space");
+		Assert.Equal(42, SteamUserStats.Stats["KILL_COUNT"]);
+		Run.Place("Player", -15.0f, 5.0f);
+		Run.Lines(null, "40 D", "2");
 		Assert.Equal(8, SteamUserStats.Stats["DEATH_COUNT"]);
 		Run.Find<Achievements>("Server").TriggerAchievement("LEVEL1_100");
 		Assert.Contains("Achievement 'LEVEL1_100' unlocked!", Run.Lines(null, "1"));
