@@ -40,6 +40,10 @@ public class Debris : MonoBehaviour
 
 	public void Activate()
 	{
+		// A piece that died before comes back with a new lifetime and its full size.
+		_Time		= Random.Range(_TimeMin, _TimeMax);
+		_TheScale 	= 1.0f;
+		_Transform.localScale = _Scale;
 		_GameObject.SetActive(true);
 		_Director.AddDebris(this);
 		_Dead = false;
@@ -50,9 +54,8 @@ public class Debris : MonoBehaviour
 		_Time -= fTimeDelta;
 		if (_Time <= 0.0f)
 		{
-			// Shrinks by one unit of scale per second; the Director's scale-speed value is read
-			// but not applied here.
-			_TheScale -= fTimeDelta;
+			// Shrinks by the Director's scale speed in units of scale per second.
+			_TheScale -= fTimeDelta * _ScaleSpeed;
 			if (_TheScale <= 0.0f)
 			{
 				_GameObject.SetActive(false);

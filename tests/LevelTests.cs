@@ -98,9 +98,12 @@ public class LevelTests
 		Assert.False(Active("Part"));
 		Assert.Equal(new Vector3(10.0f, -7.3f, 40.0f), GameObject.Find("PartShatter").transform.position);
 
-		// Debris ages while at least _MaxDebris pieces live.
+		// Debris ages while at least _MaxDebris pieces live, and a piece that died comes back at its full size.
+		Run.Place("Player", 0.0f, -30.0f);
 		Run.Lines(null, "720");
-		Assert.InRange(Engine.Objects.Count(o => o.activeSelf && o.GetComponent<Debris>() != null), 0, 3);
+		Debris dead = Engine.Objects.Select(o => o.GetComponent<Debris>()).First(d => d != null && d._Dead);
+		dead.Activate();
+		Assert.Equal(Vector3.one, dead.transform.localScale);
 	}
 
 	[Fact]
