@@ -41,9 +41,12 @@ public class Debris : MonoBehaviour
 	public void Activate()
 	{
 		// A piece that died before comes back with a new lifetime and its full size.
-		_Time		= Random.Range(_TimeMin, _TimeMax);
-		_TheScale 	= 1.0f;
-		_Transform.localScale = _Scale;
+		if (_Dead)
+		{
+			_Time		= Random.Range(_TimeMin, _TimeMax);
+			_TheScale 	= 1.0f;
+			_Transform.localScale = _Scale;
+		}
 		_GameObject.SetActive(true);
 		_Director.AddDebris(this);
 		_Dead = false;
