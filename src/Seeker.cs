@@ -28,7 +28,7 @@ public class Seeker : MonoBehaviour
         _Transform       = GetComponent<Transform>();
         _RB              = GetComponent<Rigidbody>();
         _PlayerTransform = GameObject.Find("Player").GetComponent<Transform>();
-        // Large start value; only AddTarget writes it afterwards and nothing here reads it.
+        // Large start value; AddTarget keeps the current target's distance here to compare against.
         _TargetDistance  = 999999.0f;
         _FarOut          = new Vector3(9999999.0f, 9999999.0f, 9999999.0f);
         // Zero timer keeps the first Update from counting down a real lifetime; the drone ends on
@@ -103,8 +103,8 @@ public class Seeker : MonoBehaviour
     }
 
     /// <summary>
-    /// Called every frame by each SeekerHelper; the last caller in range wins, not the nearest,
-    /// because the check is against the fixed limit rather than the current target distance.
+    /// Called every frame by each SeekerHelper; a caller in range becomes the target when there is
+    /// none or it is nearer than the current target.
     /// </summary>
     public void AddTarget(float fDistance, SeekerHelper vTarget)
     {
@@ -114,7 +114,7 @@ public class Seeker : MonoBehaviour
             return;
         }
         // Checks if the newly transferred target distance is within the minimum target distance.
-        if (fDistance < _MinTargetDistance) {
+        if (fDistance < _MinTargetDistance && (_Target == null || _Target == vTarget || fDistance < _TargetDistance)) {
             _TargetDistance = fDistance;
             _Target         = vTarget;
         }

@@ -27,7 +27,10 @@ public class SeekerHelper : MonoBehaviour
     {
         // Find this objects distance from player. If it is within the seeker's range then it'll be the seeker's new target.
         float Distance      = Vector3.Distance(_Transform.position, _PlayerTransform.position);
-        // Reported even when dead; the drone filters on _Dead itself.
-        _Seeker.AddTarget(Distance, this);
+        // Not reported once dead, so the drone does not pick the dropped target again.
+        if (_Dead == false)
+        {
+            _Seeker.AddTarget(Distance, this);
+        }
     }
 }
