@@ -41,9 +41,8 @@ public class ComputerSound : MonoBehaviour {
 
             if (_Scale > 1)
             {
-                // The scale wraps to zero after reaching 1, so volume ramps up repeatedly while
-                // occupied.
-                _Scale = 0;
+                // The scale holds at 1, so the volume stays full while occupied.
+                _Scale = 1;
             }
         }
         else

@@ -116,7 +116,8 @@ public class LevelTests
 		Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
 		Assert.True(Run.Find<TextMeshProUGUI>("HACKING").faceColor.a > 200);
 		Assert.Contains(Run.Find<SignalGenerator>("SignalGenerator1")._Mines, m => m.IsActive());
-		Assert.True(Run.Find<AudioSource>("ComputerSound").volume > 0.0f);
+		Run.Lines(null, "10");
+		Assert.Equal(1.0f, Run.Find<AudioSource>("ComputerSound").volume);
 
 		// Leaving the zone keeps the progress.
 		Run.Place("Player", 0.0f, 85.0f);
