@@ -360,7 +360,7 @@ public class Emitter : MonoBehaviour {
             if(_RandomTime <= 0f)
             {
                 _RandomTime = Random.Range(0.0f, _RandomTimeRange);
-                OneShot(Random.Range(_MinX, _MaxX), Random.Range(_MinY, _MaxY), Random.Range(_MinZ, _MaxZ), _Parent);
+                OneShot(_Parent.position.x + Random.Range(_MinX, _MaxX), _Parent.position.y + Random.Range(_MinY, _MaxY), _Parent.position.z + Random.Range(_MinZ, _MaxZ), _Parent);
             }
             return;
         }

@@ -56,8 +56,8 @@ public class Particles : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 	
-		// These UVs default to the whole texture. A flipbook particle sets them to its frame's
-		// cell.
+		// These UVs are the whole texture, except for a flipbook particle, which sets them to its
+		// frame's cell.
 		float fTimeDelta = Time.deltaTime;
 		Particle pParticle;
 		float us = 0.0f;
@@ -93,6 +93,11 @@ public class Particles : MonoBehaviour {
 							vs = pParticle._Emitter._FlipbookV[pParticle._FlipBookFrame];
 							uT = us + pParticle._Emitter._USize;
 							vT = vs + pParticle._Emitter._VSize;
+						} else {
+							us = 0.0f;
+							vs = 0.0f;
+							uT = 1.0f;
+							vT = 1.0f;
 						}
 						// With drawing disabled, particles still age and expire.
 						if (_DisableDraw == false) {

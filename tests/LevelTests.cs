@@ -180,15 +180,27 @@ public class LevelTests
 		// The thrust emitter prewarms ten batches of two; the environment places twenty.
 		Assert.True(Quads("Effects") >= 40);
 
+		// A flipbook quad takes its frame's cell; a plain quad after it in the same frame the whole texture.
 		int explosions = Quads("Explosions");
 		Run.Find<Emitter>("ExplosionEmitter").OneShotOneParticleWithDelay(5.0f, -7.3f, 50.0f, 0.0f);
+		Run.Find<Emitter>("SmallExplosionEmitter").OneShotOneParticleWithDelay(-5.0f, -7.3f, 50.0f, 0.0f);
 		Run.Lines(null, "1");
-		Assert.Equal(explosions + 1, Quads("Explosions"));
+		Assert.Equal(explosions + 2, Quads("Explosions"));
 		Mesh mesh = Run.Find<MeshFilter>("Explosions").mesh;
-		int q = Enumerable.Range(0, mesh.vertices.Length / 4).First(i => Vector3.Distance((mesh.vertices[i * 4] + mesh.vertices[i * 4 + 2]) / 2.0f, new Vector3(5.0f, -7.3f, 50.0f)) < 1.0f);
+		int Near(Vector3 point) => Enumerable.Range(0, mesh.vertices.Length / 4).First(i => Vector3.Distance((mesh.vertices[i * 4] + mesh.vertices[i * 4 + 2]) / 2.0f, point) < 1.0f);
+		int q = Near(new Vector3(5.0f, -7.3f, 50.0f));
 		Assert.Equal(0.25f, mesh.uv[q * 4 + 2].x - mesh.uv[q * 4].x, 3);
+		q = Near(new Vector3(-5.0f, -7.3f, 50.0f));
+		Assert.Equal(1.0f, mesh.uv[q * 4 + 2].x - mesh.uv[q * 4].x, 3);
 		Run.Lines(null, "120");
 		Assert.Equal(0, Quads("Explosions"));
+
+		// A random one-shot emitter fires around its parent.
+		Emitter random = Run.Find<Emitter>("ExplosionEmitter");
+		(random._RandomOneShot, random._RandomTimeRange, random._Parent) = (true, 10.0f, GameObject.Find("Player").transform);
+		Run.Lines(null, "1");
+		Near(GameObject.Find("Player").transform.position);
+		random._RandomOneShot = false;
 
 		// The antimatter beam draws its line of particles.
 		Run.Collect(6);
