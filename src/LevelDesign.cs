@@ -45,8 +45,15 @@ public class LevelDesign : MonoBehaviour
 			}
 
 			mesh2.vertices = vertices2;
-			// Normals are recalculated after the mirror so they match the new vertex positions.
+			// Normals are recalculated after the mirror so they match the new vertex positions. The
+			// mirror reversed the winding, so they come out inward and are turned back.
 			mesh2.RecalculateNormals();
+			Vector3[] normals2 = mesh2.normals;
+			for (int u = 0; u < normals2.Length; u++)
+			{
+				normals2[u] *= -1.0f;
+			}
+			mesh2.normals = normals2;
 
 			MeshFilter mf = transform.GetComponent<MeshFilter>();
 			

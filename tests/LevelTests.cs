@@ -246,6 +246,8 @@ public class LevelTests
 			Assert.Equal(8, obj.Count(l => l.StartsWith("v ")));
 			Assert.Contains("v -1 -10 11", obj);
 			Assert.Contains("f 3/3/3 2/2/2 1/1/1", obj);
+			// The pieces face up, and so do their normals.
+			Assert.All(obj.Where(l => l.StartsWith("vn ")), l => Assert.Equal("1", l.Split(' ')[2]));
 			Assert.Contains("usemtl LevelMaterial", obj);
 			Assert.False(Active("Floor"));
 		}
