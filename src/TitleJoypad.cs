@@ -220,8 +220,8 @@ public class TitleJoypad : MonoBehaviour
                 }
             }
 
-            // When no entry matches, the label still shows the current window mode, but the index
-            // points to entry 0. Entry 0 is a fullscreen entry whenever the list is not empty.
+            // When no entry matches, the index points to the first entry of the current window
+            // mode's half: entry 0 when fullscreen, the first windowed entry otherwise.
             if (_CurrentResolution == 9999)
             {
                 _CurrentResolution = 0;
@@ -233,6 +233,7 @@ public class TitleJoypad : MonoBehaviour
                 }
                 else
                 {
+                    _CurrentResolution = _TempResolutions.Length;
                     _ResText.text = _Resolutions[_CurrentResolution].width + "x" + _Resolutions[_CurrentResolution].height + " windowed";
                 }
             }
@@ -1095,6 +1096,8 @@ public class TitleJoypad : MonoBehaviour
         }
     }
 
+    private int _LinkFrame;
+
     /// <summary>
     /// Handle credits screen button press
     /// </summary>
@@ -1107,7 +1110,12 @@ public class TitleJoypad : MonoBehaviour
 
         if (_CurrentButton == 0)
         {
-            Application.OpenURL("http://twitter.com/renbenor");
+            // Opens once a press: a confirm still held from the frame before opens nothing.
+            if (Time.frameCount - _LinkFrame > 1)
+            {
+                Application.OpenURL("http://twitter.com/renbenor");
+            }
+            _LinkFrame = Time.frameCount;
         }
 
         // Back

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,8 +44,9 @@ public class MenuTests
 	[Fact]
 	public void CreditsFollowPrintsTheAddressAndBackFadesToTheTitle()
 	{
-		string output = Run.Scene("Credits", "english", "10", "1 Return", "5", "1 S", "20", "1 Return", "80");
-		Assert.Contains("OpenURL: http://twitter.com/renbenor", output);
+		// Held, the link opens once.
+		string output = Run.Scene("Credits", "english", "10", "10 Return", "5", "1 S", "20", "1 Return", "80");
+		Assert.Single(Regex.Matches(output, "OpenURL: http://twitter.com/renbenor"));
 		Assert.Contains("scene: Title2", output);
 	}
 
