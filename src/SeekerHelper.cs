@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Marks an object as a drone target and reports its player distance to the one object named
-/// "Seeker" every frame.
+/// "Seeker" every frame until it is dead.
 /// </summary>
 public class SeekerHelper : MonoBehaviour
 {
