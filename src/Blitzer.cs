@@ -202,12 +202,12 @@ public class Blitzer : MonoBehaviour {
         }
 
         bool bHit = false;
-        bool bSper = false;
+        bool bAntimatter = false;
         // Antimatter kills outright; it also counts as a hit below, so score and power-up are
         // granted.
         if (other.tag == _AntimatterTag)
         {
-            bSper = true;
+            bAntimatter = true;
             bKill = true;
         }
 

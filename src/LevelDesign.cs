@@ -34,26 +34,26 @@ public class LevelDesign : MonoBehaviour
 			transform.gameObject.active = true;
 			
 			// Flip the x-axis of the mesh (as OBJ is right handed).
-			Mesh mesh2 = transform.GetComponent<MeshFilter>().mesh;
-			Vector3[] vertices2 = mesh2.vertices;
+			Mesh mesh = transform.GetComponent<MeshFilter>().mesh;
+			Vector3[] vertices = mesh.vertices;
 			
-			for (int u = 0; u < vertices2.Length; u++)
+			for (int u = 0; u < vertices.Length; u++)
 			{
 				// Negating x mirrors the mesh, which reverses triangle winding; the face lines
 				// below swap the first and last index to restore it.
-				vertices2[u].x *= -1.0f;
+				vertices[u].x *= -1.0f;
 			}
 
-			mesh2.vertices = vertices2;
+			mesh.vertices = vertices;
 			// Normals are recalculated after the mirror so they match the new vertex positions. The
 			// mirror reversed the winding, so they come out inward and are turned back.
-			mesh2.RecalculateNormals();
-			Vector3[] normals2 = mesh2.normals;
-			for (int u = 0; u < normals2.Length; u++)
+			mesh.RecalculateNormals();
+			Vector3[] normals = mesh.normals;
+			for (int u = 0; u < normals.Length; u++)
 			{
-				normals2[u] *= -1.0f;
+				normals[u] *= -1.0f;
 			}
-			mesh2.normals = normals2;
+			mesh.normals = normals;
 
 			MeshFilter mf = transform.GetComponent<MeshFilter>();
 			

@@ -93,8 +93,8 @@ public class Mine : MonoBehaviour {
 			return;
 		}
 		// Normalized, so the pull is always _Speed whatever the distance to the player.
-		Vector3 len = (_PlayerTransform.position - _Transform.position).normalized;
-		_RB.AddForce (len * _Speed);
+		Vector3 direction = (_PlayerTransform.position - _Transform.position).normalized;
+		_RB.AddForce (direction * _Speed);
 		_RB.velocity = Vector3.ClampMagnitude (_RB.velocity, _MaxVelocity);
 		// Every _TorqueDelay seconds of physics time, a new random spin is added on top of the
 		// current one.
