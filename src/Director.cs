@@ -153,15 +153,13 @@ public class Director : MonoBehaviour
 		_Mixer.SetFloat("SFXVolume", Mathf.Lerp(-80.0f, 0.0f, _SFXVolume));
 		PlayerPrefs.Save();
 
-		_Debris = new System.Collections.Generic.List<Debris>();
+		_Debris = new List<Debris>();
 		_BulletColour = new Vector4(0.0f, 0.0f, 0.0f, 1.0f);
-		Vector3		v3 = new Vector3();
-		Camera      c3 = Camera.main;
 		// The bottom-left screen corner at depth 37.3 from the main camera gives the play-area
 		// half widths, assuming a centred view.
-		v3 = c3.ScreenToWorldPoint(new Vector3(0.0f, 0.0f, 37.3f));
-		_XLimit = Mathf.Abs(v3.x);
-		_ZLimit = Mathf.Abs(v3.z);
+		Vector3		vCorner = Camera.main.ScreenToWorldPoint(new Vector3(0.0f, 0.0f, 37.3f));
+		_XLimit = Mathf.Abs(vCorner.x);
+		_ZLimit = Mathf.Abs(vCorner.z);
 
 		Debug.Log("X limit = " + _XLimit + " Z limit = " + _ZLimit);
 	}

@@ -114,20 +114,19 @@ public class Emitter : MonoBehaviour {
             // size 8, U step 0.25, V step 0.5, so frames 0-3 have V = 0.5 and frames 4-7 have V =
             // 0.
             _FlipBookSize = _EmitterData._FlipBookXSize * _EmitterData._FlipBookYSize;
-            _FlipBookSizeF = (float)_FlipBookSize;
+            _FlipBookSizeF = _FlipBookSize;
             _FlipbookU = new float[_FlipBookSize];
             _FlipbookV = new float[_FlipBookSize];
 
             _USize = 1.0f / _EmitterData._FlipBookXSize;
             _VSize = 1.0f / _EmitterData._FlipBookYSize;
 
-            int MAX = _FlipBookSize;
             float U = 0.0f;
             float V = 1.0f - _VSize;
 
             int _Xcount = 0;
             int _YCount = 0;
-            for (int i = 0; i < MAX; ++i )
+            for (int i = 0; i < _FlipBookSize; ++i )
             {
                 _FlipbookU[i] = U;
                 _FlipbookV[i] = V;
@@ -417,9 +416,8 @@ public class Emitter : MonoBehaviour {
         {
             
 
-            float _Dt = Time.deltaTime;
             // Uses the field _Time; the prewarm block above declares a local with the same name.
-            _Time -= _Dt;
+            _Time -= Time.deltaTime;
             if (_Time <= 0.0f)
             {
                 // Adds the interval instead of setting it, so leftover time carries over. A slow

@@ -16,8 +16,7 @@ public class ParticlePool {
 
 		_Particles = new Particle[iCount];
 		for (int i = 0; i < iCount; i++) {
-			Particle pParticle = new Particle ();
-			_Particles [i] = pParticle;
+			_Particles [i] = new Particle ();
 		}
 		_TotalCount = iCount;
 		_FP = 0;

@@ -921,7 +921,7 @@ public class Player : MonoBehaviour
                     // Collecting antimatter again restarts its full timer rather than adding to
                     // the time left.
                     _AntimatterOn = true;
-                    _CurrentAntimatterTime = (float)_AntimatterTime;
+                    _CurrentAntimatterTime = _AntimatterTime;
                     _CurrentPowerUpSlot = 0;
                     _PowerUpVoice.Antimatter();
                     break;
@@ -1074,7 +1074,7 @@ public class Player : MonoBehaviour
             _AntimatterOnImage.enabled = true;
             // The gauge shows the fraction of antimatter time left. With _AntimatterTime at 100
             // and 25 seconds left, the fill is 0.25.
-            float Percent = _CurrentAntimatterTime / (float)_AntimatterTime;
+            float Percent = _CurrentAntimatterTime / _AntimatterTime;
             _AntimatterOnImage.fillAmount = Percent;
         }
         else
@@ -1095,7 +1095,7 @@ public class Player : MonoBehaviour
             {
                 _ShieldOn = false;
             }
-            float Percent = _CurrentShieldTime / (float)_MaxShieldTime;
+            float Percent = _CurrentShieldTime / _MaxShieldTime;
             _ShieldOnImage.fillAmount = Percent;
         }
         else
