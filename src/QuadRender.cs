@@ -70,9 +70,9 @@ public class QuadRender
 		{
 			_Vertices[v] = Vector3.zero;
 		}
-		_Mesh.vertices = (Vector3[])_Vertices.Clone();
-		_Mesh.uv = (Vector2[])_UV.Clone();
-		_Mesh.colors = (Color[])_Colours.Clone();
+		_Mesh.vertices = _Vertices;
+		_Mesh.uv = _UV;
+		_Mesh.colors = _Colours;
 		_Mesh.triangles = XGDKIndexCache.GetIndexTable(_Count * 6);
 		_Quads = 0;
 	}

@@ -66,10 +66,17 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		List<int[]> _SubMeshes = new List<int[]> { new int[0] };
-		public Vector3[] vertices = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
+		Vector3[] _Vertices = new Vector3[0];
+		Vector3[] _Normals = new Vector3[0];
+		Vector2[] _UV = new Vector2[0];
+		Color[] _Colors = new Color[0];
+
+		// As in the engine, a mesh keeps a copy of each array it is given, so the caller may go
+		// on writing its own.
+		public Vector3[] vertices { get => _Vertices; set => _Vertices = (Vector3[])value.Clone(); }
+		public Vector3[] normals { get => _Normals; set => _Normals = (Vector3[])value.Clone(); }
+		public Vector2[] uv { get => _UV; set => _UV = (Vector2[])value.Clone(); }
+		public Color[] colors { get => _Colors; set => _Colors = (Color[])value.Clone(); }
 
 		public int subMeshCount => _SubMeshes.Count;
 		public int[] triangles
